@@ -1,0 +1,7 @@
+namespace ConfigManager
+{
+	public class PluginConfig
+	{
+		public bool IsEnabledExtendedLogging { get; set; }
+	}
+}
