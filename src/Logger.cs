@@ -106,7 +106,8 @@ namespace LogManager
 					.WriteTo.Http
 					(
 						"https://logs.example",
-						1000
+						null,
+						logEventsInBatchLimit: 1000
 					)
 					.WriteTo.Sentry
 					(
