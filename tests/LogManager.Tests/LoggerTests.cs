@@ -3,7 +3,6 @@ using ConfigManager.Helpers;
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace LogManager.Tests
