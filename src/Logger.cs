@@ -70,8 +70,8 @@ namespace LogManager
 		{
 			var processName = Process.GetCurrentProcess().ProcessName;
 
-			// Each file is capped at 1 GiB, is not rolled by size or interval, and is opened
-			// exclusively rather than shared.
+			// Each file is capped at 1 GiB, is not rolled by size or interval, and is shared, so
+			// that loggers writing at once each append their entry.
 			var loggerConfiguration = new LoggerConfiguration()
 				.WriteTo.File(
 					Path.Combine
@@ -85,7 +85,7 @@ namespace LogManager
 					1024 * 1024 * 1024,
 					null,
 					false,
-					false,
+					true,
 					null,
 					Serilog.RollingInterval.Infinite,
 					false,

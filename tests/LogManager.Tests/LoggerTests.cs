@@ -3,12 +3,14 @@ using ConfigManager.Helpers;
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace LogManager.Tests
 {
 	/// <summary>
-	/// One class, so that no two tests write at once: Logger opens the day's file exclusively.
+	/// One class, so that no two tests change ConfigStorage at once.
 	/// </summary>
 	public class LoggerTests
 	{
@@ -52,6 +54,15 @@ namespace LogManager.Tests
 			}
 
 			Assert.Contains($"[{level}] {Message}", ReadDayFile());
+		}
+
+		[Fact]
+		public async Task LoggersWritingAtOnceLoseNoEntry()
+		{
+			// Own threads rather than the pool's few, so that many calls overlap.
+			await Task.WhenAll(Enumerable.Range(0, 1000).Select(i => Task.Factory.StartNew(() => new Logger("Tests").Info(Message), TaskCreationOptions.LongRunning)));
+
+			Assert.Equal(1000, ReadDayFile().Split(Message).Length - 1);
 		}
 
 		[Fact]
