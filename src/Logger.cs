@@ -21,7 +21,7 @@ namespace LogManager
 
 		private const string MODULE_NAME_PROPERTY_NAME = "module_name";
 		private const string PAYME_SERVER_PROPERTY_NAME = "PayMe.server";
-        private const string PAYME_CASH_REGISTER_ID = "PayMe.cash_register_id";
+        private const string PAYME_CASH_REGISTER_ID_PROPERTY_NAME = "PayMe.cash_register_id";
 
 		private readonly string ModuleName;
 
@@ -102,7 +102,7 @@ namespace LogManager
 					.Enrich.WithProperty(RELEASE_TYPE_PROPERTY_NAME, "official")
 					.Enrich.WithProperty(MODULE_NAME_PROPERTY_NAME, ModuleName)
 					.Enrich.WithProperty(PAYME_SERVER_PROPERTY_NAME, ConfigManager.ConfigStorage.PayMeConfig?.Server)
-					.Enrich.WithProperty(PAYME_CASH_REGISTER_ID, ConfigManager.ConfigStorage.PayMeConfig?.CashRegisterId)
+					.Enrich.WithProperty(PAYME_CASH_REGISTER_ID_PROPERTY_NAME, ConfigManager.ConfigStorage.PayMeConfig?.CashRegisterId)
 					.WriteTo.Http
 					(
 						"https://logs.example",
@@ -132,7 +132,7 @@ namespace LogManager
 							o.DefaultTags.Add(RELEASE_TYPE_PROPERTY_NAME, "official");
 							o.DefaultTags.Add(MODULE_NAME_PROPERTY_NAME, ModuleName);
 							o.DefaultTags.Add(PAYME_SERVER_PROPERTY_NAME, ConfigManager.ConfigStorage.PayMeConfig?.Server);
-							o.DefaultTags.Add(PAYME_CASH_REGISTER_ID, ConfigManager.ConfigStorage.PayMeConfig?.CashRegisterId);
+							o.DefaultTags.Add(PAYME_CASH_REGISTER_ID_PROPERTY_NAME, ConfigManager.ConfigStorage.PayMeConfig?.CashRegisterId);
 						}
 					);
 			}
