@@ -87,7 +87,7 @@ namespace LogManager
 					false,
 					true,
 					null,
-					Serilog.RollingInterval.Infinite,
+					RollingInterval.Infinite,
 					false,
 					31
 				);
